@@ -1,9 +1,9 @@
 using System;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 using ReportDataTypesLib;
 
 namespace ConfigPDFLib
@@ -880,7 +880,7 @@ namespace ConfigPDFLib
             {
                 // True selects Unicode text encoding in PDFsharp. This is needed for characters
                 // such as "³" and the French accents.
-                docRenderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+                docRenderer = new PdfDocumentRenderer(true);
                 docRenderer.Document = doc;
                 docRenderer.RenderDocument();
                 docRenderer.PdfDocument.Save(filePath);
@@ -1688,7 +1688,7 @@ namespace ConfigPDFLib
             {
                 // True selects Unicode text encoding. This is needed for "³" and the French
                 // accents in the copy page.
-                docRenderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+                docRenderer = new PdfDocumentRenderer(true);
                 docRenderer.Document = doc;
                 docRenderer.RenderDocument();
                 docRenderer.PdfDocument.Save(filePath);

@@ -71,7 +71,7 @@ namespace EncodedFileLib
             encoding =reader.ReadLine();
         }
 
-        public string ReadLine(out string reply)
+        public string ReadLine(ref string reply)
         {
             string str = "";
 

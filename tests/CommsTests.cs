@@ -123,3 +123,31 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    public class CommsReplyTimerTests
+    {
+        [Fact]
+        public void UnansweredRequestIsSentOnceMoreThenFails()
+        {
+            var tl = new TestListLib.TestList();
+            var comms = new InstrumentCommsLib.Comms();
+            comms.InitCom();
+            comms.SetTestList(ref tl);
+            tl.ReadDriver(null);
+            int fails = 0, sends = 0;
+            comms.OnDataFail += (s, e) => fails++;
+            tl.FindTest("Upload flag");
+            comms.Ask(true, 0);
+            for (int call = 1; call <= 40; call++)
+            {
+                string output = null;
+                comms.OnProcess("", ref output);
+                if (output != null) sends++;
+                Assert.Equal(call == 40 ? 1 : 0, fails);
+            }
+            Assert.Equal(2, sends);
+        }
+    }
+}

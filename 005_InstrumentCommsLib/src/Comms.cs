@@ -205,12 +205,15 @@ namespace InstrumentCommsLib
                         }
                     }
                 }
-                else if(myData.replyTimer != 0)
+                // The reply timer counts the calls that bring nothing; the two placeholder chars
+                // kept in leftoverPacket are no reply.
+                if (String.IsNullOrEmpty(dataIn) && myData.replyTimer != 0)
                 {
                     myData.replyTimer--;
                     if (myData.replyTimer == 20)
                     {
-                        WriteToInst(myData.sent);
+                        // Sent once more as it was, without restarting the count.
+                        myData.stringToSend = myData.sent;
                     }
                     if (myData.replyTimer == 0)
                     {
@@ -667,9 +670,10 @@ namespace InstrumentCommsLib
 		//**************************************************************************
 		public void WriteToInst(string stringToInst) {
 			// The line is also kept in sent so OnProcess can send it again when the reply timer
-			// reaches 20.
+			// reaches 20, and OnDataFail is raised when it reaches 0 with no reply.
 			this.myData.stringToSend = stringToInst;
 			this.myData.sent = stringToInst;
+			this.myData.replyTimer = 40;
 		}
 		//**************************************************************************
 		// Writes the given data to a text file named CommsCapture.txt.

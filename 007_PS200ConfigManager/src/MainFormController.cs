@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using FIND;
-using IPORTOPS;
 
 namespace PS200ConfigManager
 {

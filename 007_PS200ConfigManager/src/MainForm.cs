@@ -22,7 +22,7 @@ namespace PS200ConfigManager
         /// </summary>
         public string Ap_Path
         {
-            get { return Application.StartupPath; }
+            get { return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/'); }
         }
 
         public void UpdateStatus(string status)

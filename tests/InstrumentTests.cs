@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using Xunit;
+using EncodedFileLib;
 using IPortOperationLib;
 using PortOpsInstrumentLib;
 using TestPS200CMLib;
@@ -63,16 +64,24 @@ namespace Tests
             Tester.InstFail += (s, e) => Fails++;
         }
 
+        /// <summary>Runs the tester's timer, every 50 ms, until done() or the time is up.</summary>
+        public bool Until(Func<bool> done, double seconds = 15)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed.TotalSeconds < seconds)
+            {
+                Tester.OnTimer(null, EventArgs.Empty);
+                Thread.Sleep(50);
+            }
+            return done();
+        }
+
         /// <summary>True when the request ended in InstComplete.</summary>
-        public bool Step(Action request, double seconds = 15)
+        public bool Step(Action request)
         {
             int completes = Completes, fails = Fails;
             request();
-            Ui.Pump(() =>
-            {
-                Tester.OnTimer(null, EventArgs.Empty);
-                return Completes != completes || Fails != fails;
-            }, seconds);
+            Until(() => Completes != completes || Fails != fails);
             return Completes > completes;
         }
 
@@ -81,6 +90,78 @@ namespace Tests
         {
             Assert.True(Step(() => { Tester.Initialise(false); Tester.PrepareInstrument(); }));
             return this;
+        }
+
+        /// <summary>
+        /// The controller's steps before a configuration is written (with the time) or read:
+        /// driver, name, software version, serial number, ranges.
+        /// </summary>
+        public InstrumentRun Identified(bool writing, string instrument = "new", bool h2s500ppm = false)
+        {
+            Prepared();
+            Assert.True(Step(() => Tester.AskInstrumentName()));
+            if (writing) Assert.True(Step(() => Tester.SetInstrumentTime(DateTime.Now)));
+            Assert.True(Step(() => Tester.AskSoftwareVersion()));
+            Tester.Seth2s500ppm(h2s500ppm);
+            Tester.SetNewInst(instrument);
+            Assert.True(Step(() => Tester.AskSerialNumber()));
+            Assert.True(Step(() => Tester.AskRanges()));
+            return this;
+        }
+
+        /// <summary>
+        /// Config's file for this serial number, ..\PS200\PS200Init1234\Init123456.vsi from the
+        /// working folder, and the file the read writes beside it.
+        /// </summary>
+        public string ConfigFile(string prefix)
+        {
+            long serial = Tester.GetSerialNumber();
+            string folder = Path.Combine("..", "PS200", string.Format("PS200Init{0:d4}", serial / 100));
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, string.Format("{0}{1:d6}.vsi", prefix, serial));
+        }
+
+        /// <summary>Writes the file's lines as the controller's CONFIG steps do, then the NV save.</summary>
+        public void WriteConfiguration(string lines)
+        {
+            new EncodedFile().OpenWrite(ConfigFile("Init"), lines, "Sula");
+            string result = "";
+            EventHandler next = (s, e) => { if (!result.Contains("Instrument Configured")) result = Tester.ConfigInstrument(""); };
+            Tester.InstComplete += next;
+            Tester.ConfigInstrument("BY SERIAL NUMBER");
+            Assert.True(Until(() => result.Contains("Instrument Configured"), 60));
+            Tester.InstComplete -= next;
+            Assert.True(Step(() => Tester.SaveCalData()));
+        }
+
+        /// <summary>The read walk as the controller's UPLOADCONFIG steps do; returns the file's lines.</summary>
+        public string[] ReadConfiguration()
+        {
+            string uploaded = ConfigFile("Uploaded");
+            File.Delete(uploaded);
+            EventHandler next = (s, e) => { if (Tester.GetUploadConfig() != "Done") Tester.AskUploadConfig(); };
+            Tester.InstComplete += next;
+            Tester.StartUploadConfig("BY SERIAL NUMBER");
+            try
+            {
+                Until(() => Tester.GetUploadConfig() == "Done", 60);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // The report program is started from Application.StartupPath, here the test
+                // host's folder, where it is not. The exception leaves Comms mid-packet: start
+                // again with the driver upload, as the controller's next job does.
+                Tester.InstComplete -= next;
+                Prepared();
+            }
+            Tester.InstComplete -= next;
+            string line = "";
+            var lines = new System.Collections.Generic.List<string>();
+            var file = new EncodedFile();
+            Assert.True(file.Open(uploaded));
+            while (file.ReadLine(ref line) != "") lines.Add(line);
+            file.Close();
+            return lines.ToArray();
         }
 
         public void Dispose()

@@ -233,7 +233,14 @@ namespace TestPS200CMLib
         public void OnTimer(System.Object source, EventArgs e) 
         {
             // Anything from instrument request
-            textFromGDU = Encoding.ASCII.GetString(PortOps1.ReadFromInstrument());
+            try
+            {
+                textFromGDU = Encoding.ASCII.GetString(PortOps1.ReadFromInstrument());
+            }
+            catch (IOException)
+            {
+                textFromGDU = "";       // A port that fails (instrument gone) reads as no reply, so the reply timer runs out
+            }
 
             // Comms may fill strToInst with the next command. It is sent and cleared at once, so
             // each command goes out only once.
@@ -1870,6 +1877,7 @@ namespace TestPS200CMLib
                 byFilename = true;
             }
             uploading = true;
+            comms1.SetStringLength(12);                 // The walk's string, Instrument Name, is 12 characters
             // The file starts with the five stored type codes, with -1 for an absent sensor.
             uploaded = "Sensor Types : " + sensorType[0].ToString() + " " + sensorType[1].ToString() + " " +
                         sensorType[2].ToString() + " " + sensorType[3].ToString() + " " + sensorType[4].ToString() + "\r\n";
@@ -1970,6 +1978,7 @@ namespace TestPS200CMLib
             }
             else if (testName.Contains("Default ID"))
             {
+                defaultID = (int)comms1.GetNewValue();      // The value just read
                 if (h2s500ppm == true)
                 {
                     // Uploaded IDs get the same bit forcing as Config applies on write, so saved

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 using EncodedFileLib;
@@ -18,6 +20,7 @@ namespace Tests
     {
         public static readonly string Root = FindRoot();
         public readonly string Port = "/tmp/ps200-test-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        readonly string held = Path.GetTempFileName();
         readonly Process socat;
 
         static string FindRoot()
@@ -32,8 +35,15 @@ namespace Tests
             string stub = Path.Combine(Root, "stubs", "Instrument");
             socat = Process.Start(new ProcessStartInfo("socat", string.Format(
                 "PTY,link={0},raw,echo=0 \"EXEC:mono {1}/bin/Debug/Instrument.exe {2}\"",
-                Port, stub, values ?? Path.Combine(stub, "instrument.txt"))) { UseShellExecute = false });
+                Port, stub, values ?? Path.Combine(stub, "instrument.txt"))) { UseShellExecute = false, EnvironmentVariables = { { "PS200_HELD", held } } });
             Assert.True(SpinWait.SpinUntil(() => File.Exists(Port), 10000), "socat made no pseudo-terminal");
+        }
+
+        /// <summary>The value the stand-in holds for a test (and sensor) after its last write.</summary>
+        public string Held(string test, int sensor = 1)
+        {
+            string name = test + (Regex.IsMatch(File.ReadAllText(held), "^" + test + " @", RegexOptions.Multiline) ? " @ " + sensor : "") + " = ";
+            return File.ReadAllLines(held).Single(l => l.StartsWith(name)).Substring(name.Length);
         }
 
         public void Dispose()

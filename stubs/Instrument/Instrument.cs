@@ -3,7 +3,8 @@
 // shared/instrument-protocol.md) on its standard input and output, which socat joins to a
 // pseudo-terminal that the program opens as its serial port. It holds a driver and a value for
 // each test and sensor: reads answer what it holds, writes are stored and acknowledged, and
-// writing 10 to "Upload flag" sends the driver.
+// writing 10 to "Upload flag" sends the driver. With PS200_HELD set to a file's path, it writes
+// what it holds there after each write, in the form of the starting values file.
 // Usage: mono Instrument.exe <starting values file> [<port name to register as a VCP port>]
 using System;
 using System.Collections.Generic;
@@ -206,7 +207,27 @@ namespace InstrumentStandIn
                     Reply(command, "");
                     break;
             }
+            if (command != "RL" && command != "TL") Save();
             if (command == "WL" && number == UploadFlag && values[key] == 10) SendDriver();
+        }
+
+        void Save()
+        {
+            string path = Environment.GetEnvironmentVariable("PS200_HELD");
+            if (string.IsNullOrEmpty(path)) return;
+            var lines = new List<string>();
+            foreach (object[] t in Tests)
+            {
+                string text;
+                if (strings.TryGetValue((int)t[1], out text)) lines.Add(t[0] + " = " + text);
+                for (int sensor = 1; sensor <= 5; sensor++)
+                {
+                    long value;
+                    if (values.TryGetValue(Key((int)t[1], sensor), out value))
+                        lines.Add((bool)t[3] ? string.Format("{0} @ {1} = {2}", t[0], sensor, value) : t[0] + " = " + value);
+                }
+            }
+            File.WriteAllLines(path, lines);
         }
 
         /// <summary>The bytes of a value, in the order of the given shifts, as two-digit hex.</summary>

@@ -131,10 +131,13 @@ namespace Tests
             return Path.Combine(folder, string.Format("{0}{1:d6}.vsi", prefix, serial));
         }
 
-        /// <summary>Writes the file's lines as the controller's CONFIG steps do, then the NV save.</summary>
+        /// <summary>
+        /// Writes the file's lines (null: the Init file already there) as the controller's CONFIG
+        /// steps do, then the NV save.
+        /// </summary>
         public void WriteConfiguration(string lines)
         {
-            new EncodedFile().OpenWrite(ConfigFile("Init"), lines, "Sula");
+            if (lines != null) new EncodedFile().OpenWrite(ConfigFile("Init"), lines, "Sula");
             string result = "";
             EventHandler next = (s, e) => { if (!result.Contains("Instrument Configured")) result = Tester.ConfigInstrument(""); };
             Tester.InstComplete += next;

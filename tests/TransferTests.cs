@@ -49,10 +49,7 @@ namespace Tests
                 Assert.Equal(new[] { "CO ", "H2S" }, read.Where(l => l.Contains("ASTEL Alarm")).Select(l => l.Substring(0, 3)));
 
                 File.Copy(run.ConfigFile("Uploaded"), run.ConfigFile("Init"), true);
-                string result = "";
-                run.Tester.InstComplete += (s, e) => { if (!result.Contains("Instrument Configured")) result = run.Tester.ConfigInstrument(""); };
-                run.Tester.ConfigInstrument("BY SERIAL NUMBER");
-                Assert.True(run.Until(() => result.Contains("Instrument Configured"), 60));
+                run.WriteConfiguration(null);
                 Assert.Equal(read, run.ReadConfiguration());
             }
         }

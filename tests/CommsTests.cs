@@ -8,7 +8,7 @@ namespace Tests
     public class CommsTests
     {
         const string Driver = "V11!AName!12!197!N!AFlag!11!129!N!ALevel!40!194!S!ACount!41!2!N!AKind!42!129!S!" +
-                              "ASerial!43!67!N!ATime!44!198!N!AStamp!45!5!N!!";
+                              "ASerial!43!67!N!ATime!44!198!N!AStamp!45!5!N!AFactor!46!7!N!!";
         readonly TestList tl = new TestList();
         readonly Comms comms = new Comms();
         int ready, sent, fail, inFile;
@@ -66,12 +66,25 @@ namespace Tests
             Assert.Equal("      SP  0c 00 Pump 1\r\n", Process(""));
         }
 
+        [Fact]
+        public void StringSetBelowVersion11GoesFourCharacterCodesAtATime()
+        {
+            tl.ReadDriver("V10!AName!12!197!N!!");
+            tl.FindTest("Name");
+            comms.Set("Pump 12");
+            Assert.Equal("      WU  0c 00 50 75 6d 70\r\n", Process(""));
+            Assert.Equal("      WU  0c 04 20 31 32 20\r\n", Process(Packet("")));
+            Assert.Null(Process(Packet("")));
+            Assert.Equal(1, sent);
+        }
+
         [Theory]
         [InlineData("Flag", "2a", 42L)]
         [InlineData("Count", "34 12", 0x1234L)]
         [InlineData("Count", "fe ff", -2L)]
         [InlineData("Serial", "01 02 03 04", 0x04030201L)]
         [InlineData("Time", "01 02 03 04", 0x02010403L)]
+        [InlineData("Factor", "00 80", -32768L)]
         public void DecodesValueReplies(string test, string reply, long expected)
         {
             tl.FindTest(test);

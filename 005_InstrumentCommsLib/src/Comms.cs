@@ -305,13 +305,12 @@ namespace InstrumentCommsLib
 							int value = int.Parse(myData.reply.Substring(0, 2).Trim(), System.Globalization.NumberStyles.AllowHexSpecifier);
 							int lowByte = int.Parse(myData.reply.Substring(3, 2).Trim(), System.Globalization.NumberStyles.AllowHexSpecifier);
 							value = value + lowByte*256;
-							// Stored as an unsigned int first; the OR below sets the upper 16 bits
-							// of the low 32 for negatives. newValue is a long, so bits above 31
-							// stay clear.
+							// Stored as an unsigned int first; the OR below sets every bit above
+							// the low 16 for negatives, so the long reads negative too.
 							myData.newValue = value;
 							if((value & int.Parse("8000", System.Globalization.NumberStyles.AllowHexSpecifier)) == int.Parse("8000", System.Globalization.NumberStyles.AllowHexSpecifier)) {
 								// It's negative
-								myData.newValue |= long.Parse("ffff0000", System.Globalization.NumberStyles.AllowHexSpecifier);
+								myData.newValue |= long.Parse("ffffffffffff0000", System.Globalization.NumberStyles.AllowHexSpecifier);
 							}
 						} else if (myData.pTestList.GetTestType() == 3) { //Instremental Version
 							int byte1 = int.Parse(myData.reply.Substring(0, 2).Trim(), System.Globalization.NumberStyles.AllowHexSpecifier);
@@ -407,7 +406,7 @@ namespace InstrumentCommsLib
 					// check when reading.
 					if (myData.reply == "?") {		//USART error occured, send again
 						if (myData.setNewString != "") {
-							this.Set(myData.setNewString);
+							this.Set(myData.setNewString, myData.setOffset);
 						} else {
 							this.Set(myData.setNewValue);
 						}
@@ -417,7 +416,7 @@ namespace InstrumentCommsLib
 						}
 						this.OnDataSent(this, new System.EventArgs());
 					} else {						// Send the rest of the string
-						this.Set(myData.restOfString);
+						this.Set(myData.restOfString, myData.setOffset + 4);
 					}
 					break;
 				#endregion
@@ -553,18 +552,19 @@ namespace InstrumentCommsLib
 				// Save the value in a temporary buffer and send it after the reply arrived.
 				myData.replyToBuffer = true;
 				myData.newValueBuffer = newValue;
+				myData.newStringBuffer = "";
 				myData.setting = true;
 				return false;
 			}
 		}
 		//**************************************************************************
-		// Sends a new string to the instrument
+		// Sends a new string to the instrument, from the given offset
 		//**************************************************************************
-		public bool Set(string newValue) {
+		public bool Set(string newValue, int offset = 0) {
 			int		testNum;
-			int		offset = 0;
 			myData.setNewValue = 0;
 			myData.setNewString = newValue;
+			myData.setOffset = offset;
 			myData.pktCount = 0;
 			if (myData.replyTimer == 0) {
 				myData.operation = SETTING;
@@ -583,10 +583,9 @@ namespace InstrumentCommsLib
 						s += newValue + "\r\n";
 						WriteToInst(s);
 					} else {
-						if (newValue.Length >= 4) {
-							// Only the last four chars are kept as the rest, so for strings longer
-							// than eight chars the middle part is not sent.
-							myData.restOfString = newValue.Substring(newValue.Length-4);
+						if (newValue.Length > 4) {
+							// What follows the first four chars is sent next, four chars on.
+							myData.restOfString = newValue.Substring(4);
 						} else {
 							myData.restOfString = "";
 						}
@@ -594,7 +593,7 @@ namespace InstrumentCommsLib
 						// valid.
 						newValue = newValue + "    ";	//Pad the string with blanks
 						String s = String.Format("   WU  {0:x2} {1:x2} {2:x2} {3:x2} {4:x2} {5:x2}\r\n",
-							testNum, offset, newValue[0], newValue[1], newValue[2], newValue[3]);
+							testNum, offset, (int)newValue[0], (int)newValue[1], (int)newValue[2], (int)newValue[3]);
 						this.WriteToInst(s);
 						if (myData.restOfString != "") {
 							offset = offset + 4;
@@ -706,6 +705,7 @@ namespace InstrumentCommsLib
 		public int operation; // Setting or reading
 		public int lastInstNo;
 		public int askedOffset;
+		public int setOffset;
 		public uint   setNewValue;
 		public string setNewString;
 		public char[] replyArray = new char[1000];
@@ -762,14 +762,14 @@ namespace InstrumentCommsLib
 			int instNo = (Convert.ToInt32(GetCh()) & 0x0F)*100;
 			instNo = instNo + (Convert.ToInt32(GetCh()) & 0x0F)*10;
 			instNo = instNo + (Convert.ToInt32(GetCh()) & 0x0F);
-			// lastInstNo starts at -1, and the update is inside the check, so it is never set from
-			// -1 and no change is ever reported.
+			// lastInstNo starts at -1, so the first number is only kept; a later different one is
+			// reported.
 			if (lastInstNo >= 0) {
 				if (instNo != lastInstNo) {
 					MessageBox.Show("Instrument change detected. You must re-establish comms");
 				}
-				lastInstNo = instNo;
 			}
+			lastInstNo = instNo;
 		}
 		public void Step() {}
 		public void HideUpload() {}

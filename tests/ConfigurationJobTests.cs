@@ -48,6 +48,7 @@ namespace Tests
                 string newVsi = Path.Combine(Settings.Default.filePath, "new.vsi");
                 Assert.Equal(new[] { "Sula" }, File.ReadAllLines(newVsi));
                 Assert.Equal("none", File.ReadAllLines(FilePathTxt)[0]);
+                Assert.Equal(newVsi, File.ReadAllLines(FilePathTxt)[1].Replace('\\', '/'));
                 Assert.Equal("Idle", program.Status);
                 Assert.True(program.Form.Enabled);
                 Assert.False(File.Exists(Path.ChangeExtension(newVsi, ".pdf")));
@@ -60,6 +61,9 @@ namespace Tests
             string path = Configuration("site.vsi");
             using (var program = new RunningProgram(""))
             {
+                Controller(program).EditConfig("");     // no file chosen: nothing to do
+                Assert.True(program.Form.Enabled);
+                Assert.Equal("Idle", program.Status);
                 Controller(program).EditConfig(path);
                 Assert.Equal(new[] { "site", path }, File.ReadAllLines(FilePathTxt));
                 Assert.Equal("Idle", program.Status);

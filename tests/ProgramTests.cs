@@ -139,6 +139,22 @@ namespace Tests
         }
 
         [Fact]
+        public void InstrumentLostDuringReadShowsErrorAndEndsTheTransfer()
+        {
+            var instrument = new StandIn();
+            using (var program = new RunningProgram(instrument.Port))
+            {
+                Ui.Click(program.Form, "btnRead");
+                Assert.True(Ui.Pump(() => program.Status == "Reading configuration", 20));
+                instrument.Dispose();
+                Assert.True(Ui.Pump(() => program.Status == "Error", 20));
+                Assert.True(program.Form.Controls["btnRead"].Enabled);
+                object tester = Ui.Field(program.Instrument, "testInst");
+                Assert.Null(tester.GetType().GetField("InstComplete", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tester));
+            }
+        }
+
+        [Fact]
         public void NoInstrumentFailsSixTimesThenAsksForPort()
         {
             using (var program = new RunningProgram("/dev/ttyNOTHING"))

@@ -92,6 +92,7 @@ namespace PS200ConfigManager
             {
              newPort = ports.SelectedPort;   
             }
+            ports.Dispose();
                 if ((newPort != currentPort) && (!String.IsNullOrEmpty(newPort)))
                 {
                     // The port is saved before it is opened, so the choice is remembered even if
@@ -157,8 +158,8 @@ namespace PS200ConfigManager
                     _controller.MAINFORM.UpdateStatus("Writing configuration");
                     testInstrumentState = TestStates.GET_NAME;
                     testInst.Initialise(false);
-                    // Handlers are attached only on the first step and removed on completion or
-                    // error. An exit taken any other way leaves them attached for the next run.
+                    // Handlers are attached only on the first step and removed on completion,
+                    // error or an instrument failure.
                     SubscribeInstrumentHandlers();
                     subscribeInstrumentTimer();
                     testInst.PrepareInstrument();
@@ -215,6 +216,7 @@ namespace PS200ConfigManager
                     FeatureNotice fn = new FeatureNotice();
                     fn.StartPosition = FormStartPosition.CenterParent;
                     fn.ShowDialog();
+                    fn.Dispose();
 
                     testInstrumentState = TestStates.GET_RANGES;
                     testInst.AskSerialNumber();
@@ -235,7 +237,7 @@ namespace PS200ConfigManager
                     if (tempString == "Instrument Configured\r\n")
                     {
                         testInstrumentState = TestStates.UPLOAD_COMPLETE;
-
+                        testInst.SaveCalData();
                     }
 
                     if (tempString == "No Configuration")
@@ -462,9 +464,19 @@ namespace PS200ConfigManager
             }
 
         }
+        /// <summary>
+        /// The instrument failed: the transfer ends as an error does and nothing is left to resume,
+        /// so a port chosen next only finds the instrument and a new action can start.
+        /// </summary>
         public void OnEventFail(object sender, EventArgs e)
         {
             _controller.MAINFORM.UpdateStatus("Error");
+            currentAction = Actions.IDLE;
+            nextAction = Actions.IDLE;
+            _controller.MAINFORM.EnableButtons();
+            _controller.MAINFORM.ResetProgressBar();
+            UnsubscribeInstrumentHandlers();
+            UnsubscribeInstrumentTimer();
         }
 
         public void OnEventStillWorking(object sender, EventArgs e)

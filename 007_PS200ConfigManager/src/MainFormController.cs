@@ -51,18 +51,19 @@ namespace PS200ConfigManager
         }
         public void EditConfig(string filename)
         {
-            _mainForm.UpdateStatus("Editing Config");
-            // The form stays disabled while the editor runs, since WaitForExit blocks the UI
-            // thread until the editor closes.
-            _mainForm.Enabled = false;
             if (!string.IsNullOrEmpty(filename))
             {
+                _mainForm.UpdateStatus("Editing Config");
+                // The form stays disabled while the editor runs, since WaitForExit blocks the UI
+                // thread until the editor closes.
+                _mainForm.Enabled = false;
                 string prog = _mainForm.Ap_Path + "\\Configure PS200.exe";
                 System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
                 myProcess.StartInfo.FileName = prog;
-                myProcess.StartInfo.Arguments = filename;
+                myProcess.StartInfo.Arguments = "\"" + filename + "\"";
                 myProcess.Start();
                 myProcess.WaitForExit();
+                myProcess.Dispose();
                 _mainForm.Enabled = true;
                 _mainForm.UpdateStatus("Idle");
                 // filepath.txt is read from the application folder after the editor exits; its
@@ -82,10 +83,11 @@ namespace PS200ConfigManager
                             System.Diagnostics.Process myProcess1 = new System.Diagnostics.Process();
                             myProcess1.StartInfo.UseShellExecute = false;
                             myProcess1.StartInfo.FileName = prog;
-                            // The two lines are joined with one space, so a value containing
-                            // spaces splits into more arguments for the extractor.
-                            myProcess1.StartInfo.Arguments = (line1 + " " + line2);
+                            // Each line is quoted, so a value containing spaces stays one
+                            // argument for the extractor.
+                            myProcess1.StartInfo.Arguments = ("\"" + line1 + "\" \"" + line2 + "\"");
                             myProcess1.Start();
+                            myProcess1.Dispose();
                         }
                     }
                 }
@@ -109,9 +111,10 @@ namespace PS200ConfigManager
                 string prog = _mainForm.Ap_Path + "\\Configure PS200.exe";
                 System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
                 myProcess.StartInfo.FileName = prog;
-                myProcess.StartInfo.Arguments = filename;
+                myProcess.StartInfo.Arguments = "\"" + filename + "\"";
                 myProcess.Start();
                 myProcess.WaitForExit();
+                myProcess.Dispose();
                 _mainForm.Enabled = true;
                 _mainForm.UpdateStatus("Idle");
                 filename = _mainForm.Ap_Path;
@@ -129,8 +132,9 @@ namespace PS200ConfigManager
                             System.Diagnostics.Process myProcess1 = new System.Diagnostics.Process();
                             myProcess1.StartInfo.UseShellExecute = false;
                             myProcess1.StartInfo.FileName = prog;
-                            myProcess1.StartInfo.Arguments = (line1 + " " + line2);
+                            myProcess1.StartInfo.Arguments = ("\"" + line1 + "\" \"" + line2 + "\"");
                             myProcess1.Start();
+                            myProcess1.Dispose();
                         }
                     }
                 }
@@ -148,9 +152,10 @@ namespace PS200ConfigManager
             // Substring throws.
             int count = filename.Length - 4 - fname_start;
             string fn = filename.Substring(fname_start, count);
-            myProcess.StartInfo.Arguments = (fn + " " + filename);
+            myProcess.StartInfo.Arguments = ("\"" + fn + "\" \"" + filename + "\"");
             // The report process is not awaited, so the form stays usable while it runs.
             myProcess.Start();
+            myProcess.Dispose();
         }
     }
 

@@ -97,6 +97,7 @@ namespace PS200ConfigManager
                     var value = (String)rksub.GetValue(s); //this is the virtual serial port
                     strSerialPortLocations.Add(value);
                 }
+                rksub.Close();
                 return strSerialPortLocations;
             }
 

@@ -1,9 +1,9 @@
 // Stand-in for "Configure PS200.exe", the configuration editor that the manager starts for New
 // and Edit configuration. The editor is an outside program that is not in this source, so it is
-// not rebuilt: this one edits nothing. It takes the .vsi path it is given (unquoted, so a path
-// with spaces arrives split) and writes filepath.txt in the application folder as the manager
-// reads it: the configuration's name, then its path; "none" first when the file holds no
-// settings yet (a fresh new.vsi), so that no report is made.
+// not rebuilt: this one edits nothing. It takes the .vsi path it is given as its one argument
+// and writes filepath.txt in the application folder as the manager reads it: the
+// configuration's name, then its path; "none" first when the file holds no settings yet (a
+// fresh new.vsi), so that no report is made.
 using System;
 using System.IO;
 using System.Linq;
@@ -15,7 +15,7 @@ namespace ConfigureEditorStandIn
     {
         static void Main(string[] args)
         {
-            string path = string.Join(" ", args);
+            string path = args[0];
             string name = path.Substring(path.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             if (name.EndsWith(".vsi", StringComparison.OrdinalIgnoreCase)) name = name.Substring(0, name.Length - 4);
 

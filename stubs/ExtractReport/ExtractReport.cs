@@ -1,7 +1,7 @@
 // Stand-in for "Extract PS200 Config.exe", the configuration report program that the manager and
 // TestPS200CM start. The real one is an outside program that is not in this source; this one is
 // also ConfigPDFLib's short example. Arguments: a configuration's name or an instrument's serial
-// number, then a .vsi path (ShowCerts passes both unquoted, so a path with spaces arrives split).
+// number, then a .vsi path, each one argument.
 // It reads the file with EncodedFile, fills a ReportInfo with each range's alarm levels and bump
 // limits, and writes the report as a PDF beside the .vsi file.
 using System;
@@ -40,13 +40,9 @@ namespace ExtractReportStandIn
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void Report(string[] args)
         {
-            // Unquoted, the name and the path may each arrive split: the path is the first run of
-            // the last arguments that names a file. A name given with its folder loses the folder.
-            int first = 1;
-            while (first < args.Length - 1 && !File.Exists(string.Join(" ", args.Skip(first)))) first++;
-            string path = string.Join(" ", args.Skip(first));
-            string name = string.Join(" ", args.Take(first));
-            name = name.Substring(name.LastIndexOfAny(new[] { '\\', '/' }) + 1);
+            // A name given with its folder loses the folder.
+            string path = args[1];
+            string name = args[0].Substring(args[0].LastIndexOfAny(new[] { '\\', '/' }) + 1);
             EncodedFile file = new EncodedFile();
             if (!file.Open(path)) return;
 

@@ -40,6 +40,26 @@ namespace Tests
         }
 
         [Fact]
+        public void SerialNumberOnDriverWithoutMaximumSensorsCompletesOnce()
+        {
+            using (var run = new InstrumentRun().Prepared())
+            {
+                var t = run.Tester;
+                var driver = (TestListLib.TestList)t.GetType().GetField("testListPS200",
+                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(t);
+                driver.ReadDriver("V11!AInstrument Serial Number!14!67!N!ATime!17!134!N!!");
+                int start = run.Completes;
+                t.InstComplete += (s, e) => { if (run.Completes == start + 1) t.SetInstrumentTime(DateTime.Now); };  // the next step at once
+                t.AskSerialNumber();
+                run.Until(() => false, 3);
+                Assert.Equal(start + 2, run.Completes);
+                Assert.Equal(123456, t.GetSerialNumber());
+                DateTime held = Visa.CovertFromVisaTime(uint.Parse(run.Instrument.Held("Time")));
+                Assert.InRange((DateTime.Now - held).TotalSeconds, -1, 30);
+            }
+        }
+
+        [Fact]
         public void RangesAndReadings()
         {
             using (var run = WithRanges())
@@ -142,6 +162,8 @@ namespace Tests
                 int ticks = 0;
                 while (t.GetClearDatalogs() != "Done" && ticks < 200) { t.OnTimer(null, EventArgs.Empty); ticks++; }
                 Assert.InRange(ticks, 90, 99);      // the count started at 1 is 100 on the hundredth tick
+                t.OnTimer(null, EventArgs.Empty);
+                Assert.Equal("Done", t.GetClearDatalogs());
 
                 foreach (Action onlyCompletes in new Action[] { () => t.StartPump(), () => t.StopPump(), () => t.AskPumped(),
                     () => t.TakeDisplay(true), () => t.UpdateDisplay(0, null), () => t.AskHardwareZero(), () => t.StartHardwareZero(),

@@ -326,8 +326,8 @@ namespace TestPS200CMLib
                     {
                         askedFor = AskFors.GETMAXSENS;
                         testListPS200.SetSensorNumber(1);
+                        comms1.Ask(true, 0);
                     }
-                    comms1.Ask(true, 0);
                     break;
                 
                 case AskFors.GETMAXSENS:
@@ -2132,9 +2132,9 @@ namespace TestPS200CMLib
         //<purpose>method to disable loop query tight loop</purpose></purpose>
         public string GetClearDatalogs()
         {
-            // "Done" is reported only while the count is exactly 100. OnTimer increments the count
-            // on every tick once StartClearDatalogs has set it to 1.
-            if (NVClearCnt == 100)
+            // "Done" is reported once the count reaches 100. OnTimer increments the count on every
+            // tick once StartClearDatalogs has set it to 1.
+            if (NVClearCnt >= 100)
                 return ("Done");
             else
                 return ("Busy");

@@ -18,10 +18,13 @@ namespace Tests
             Assert.Equal(date, vt.CovertFromVisaTime(vt.ConvertToVisaTime(date)));
         }
 
-        [Fact]
-        public void OutOfRangeGives2000()
+        [Theory]
+        [InlineData(0x16D50000u)]
+        [InlineData(0x16D40000u)]       // the day after the block's last
+        [InlineData(0x0001A8C0u)]       // 43200 seconds into the afternoon
+        public void OutOfRangeGives2000(uint value)
         {
-            Assert.Equal(new DateTime(2000, 1, 1), new VisaTime().CovertFromVisaTime(0x16D50000));
+            Assert.Equal(new DateTime(2000, 1, 1), new VisaTime().CovertFromVisaTime(value));
         }
 
         [Fact]

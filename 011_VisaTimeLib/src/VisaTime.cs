@@ -70,10 +70,10 @@ namespace VisaTimeLib
 		int leapday;
 		int leapcheck;
 
-		// Day bits above 0x16D4 (5844 half days, which is 2922 days or one 8-year block) and
-		// seconds above 0xA8C0 (43200, one half day) are out of range, so these return 1/1/2000
+		// Day bits from 0x16D4 (5844 half days, which is 2922 days or one 8-year block) and
+		// seconds from 0xA8C0 (43200, one half day) on are out of range, so these return 1/1/2000
 		// instead of throwing.
-		if (((visaValue & 0x1FFF0000) > 0x16D40000) || ((visaValue & 0x0000FFFF) > 0x0000A8C0))
+		if (((visaValue & 0x1FFF0000) >= 0x16D40000) || ((visaValue & 0x0000FFFF) >= 0x0000A8C0))
 		{
 			return new DateTime(2000, 1, 1);
 		}

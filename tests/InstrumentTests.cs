@@ -186,6 +186,24 @@ namespace Tests
     public class InstrumentStandInTests
     {
         [Fact]
+        public void PortOpenedAgainClosesTheOneBeforeAndStillTalks()
+        {
+            using (var instrument = new StandIn())
+            {
+                var port = new PortOpsInstrument();
+                port.OpenPort(instrument.Port);
+                port.ReadText();                                    // the first read opens it
+                var field = typeof(PortOpsInstrument).GetField("comPort", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                var before = (System.IO.Ports.SerialPort)field.GetValue(port);
+                port.OpenPort(instrument.Port);
+                Assert.False(before.IsOpen);
+                Assert.True(port.SendText("   RL  0b 00 01\r\n"));
+                string reply = "";
+                Assert.True(SpinWait.SpinUntil(() => (reply += System.Text.Encoding.ASCII.GetString(port.ReadText())).Contains("N"), 5000));
+            }
+        }
+
+        [Fact]
         public void ReadsNameVersionAndSerialNumberAfterDriverUpload()
         {
             using (var run = new InstrumentRun().Prepared())

@@ -33,6 +33,8 @@ namespace PortOpsInstrumentLib
         /// <param name="portNum">string value of port number, eg. "COM1"</param>
         public void OpenPort(string portNum)
         {
+            // A port made before is closed first, so that its device is free for the new one.
+            if (comPort != null) comPort.Close();
             // Only the baud rate is set here; the other line settings keep their SerialPort
             // defaults. The port is not opened until the first read or send.
             comPort = new SerialPort(portNum, 115200);

@@ -33,6 +33,15 @@ namespace Tests
             Assert.Equal(1, PagesWritten(Info("ENGLISH"), instructions));
         }
 
+        [Theory]
+        [InlineData("")]
+        [InlineData("NORVAVO_PS200")]
+        public void ReportThatCannotBeSavedThrows(string instructions)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "report.pdf");   // no such folder
+            Assert.ThrowsAny<IOException>(() => new ConfigPDF(Info("ENGLISH"), path).CreateConfigReport(instructions));
+        }
+
         [Fact]
         public void FrenchAddsSecondPage()
         {

@@ -34,7 +34,8 @@ namespace ConfigPDFLib
 
         /// <summary>
         /// The ReportInfo is kept by reference, and building a report writes info.MGM3 back into
-        /// it. The file at path is written only when rendering finishes.
+        /// it. The file at path is written only when rendering finishes; a failure to render or
+        /// save reaches the caller of CreateConfigReport.
         /// </summary>
         public ConfigPDF(ReportInfo ri, string path)
         {
@@ -887,6 +888,7 @@ namespace ConfigPDFLib
             }
             catch
             {
+                throw;      // The caller learns that no report was written
             }
         }
 
@@ -1695,6 +1697,7 @@ namespace ConfigPDFLib
             }
             catch
             {
+                throw;      // The caller learns that no report was written
             }
         }
 

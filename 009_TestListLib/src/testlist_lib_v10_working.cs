@@ -44,9 +44,9 @@ namespace TestListLib {
 		}
 
 		public string GetTestName(int testNumber) {
-			for (int index=0; index<MyDataClass.MAXTESTS; index++) {
-				// This scans all 200 slots, including stale entries left from an earlier, longer
-				// load. A non-numeric test number throws FormatException.
+			for (int index=0; index<myData.NumberOfTests; index++) {
+				// Only the tests of the last load are scanned, not entries left from an earlier,
+				// longer one. A non-numeric test number throws FormatException.
 				if (myData.TestNumbers[index]!=null && int.Parse(myData.TestNumbers[index])==testNumber)
 					return myData.TestNames[index];
 			}

@@ -45,8 +45,7 @@ namespace Tests
             using (var run = new InstrumentRun().Prepared())
             {
                 var t = run.Tester;
-                var driver = (TestListLib.TestList)t.GetType().GetField("testListPS200",
-                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(t);
+                var driver = (TestListLib.TestList)Ui.Field(t, "testListPS200");
                 driver.ReadDriver("V11!AInstrument Serial Number!14!67!N!ATime!17!134!N!!");
                 int start = run.Completes;
                 t.InstComplete += (s, e) => { if (run.Completes == start + 1) t.SetInstrumentTime(DateTime.Now); };  // the next step at once

@@ -193,8 +193,7 @@ namespace Tests
                 var port = new PortOpsInstrument();
                 port.OpenPort(instrument.Port);
                 port.ReadText();                                    // the first read opens it
-                var field = typeof(PortOpsInstrument).GetField("comPort", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                var before = (System.IO.Ports.SerialPort)field.GetValue(port);
+                var before = (System.IO.Ports.SerialPort)Ui.Field(port, "comPort");
                 port.OpenPort(instrument.Port);
                 Assert.False(before.IsOpen);
                 Assert.True(port.SendText("   RL  0b 00 01\r\n"));

@@ -150,7 +150,7 @@ namespace Tests
                 Assert.True(Ui.Pump(() => program.Status == "Error", 20));
                 Assert.True(program.Form.Controls["btnRead"].Enabled);
                 object tester = Ui.Field(program.Instrument, "testInst");
-                Assert.Null(tester.GetType().GetField("InstComplete", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tester));
+                Assert.Null(Ui.Field(tester, "InstComplete"));
             }
         }
 

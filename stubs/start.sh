@@ -12,4 +12,4 @@ socat "PTY,link=$port,raw,echo=0" \
   "EXEC:mono $root/stubs/Instrument/bin/Debug/Instrument.exe $root/stubs/Instrument/instrument.txt $port" &
 trap 'kill $! 2>/dev/null' EXIT
 while [ ! -e "$port" ]; do sleep 0.2; done
-LD_PRELOAD="$root/stubs/ptyshim.so" MONO_IOMAP=all mono "$root/007_PS200ConfigManager/bin/Debug/PS200ConfigManager.exe"
+LD_PRELOAD="$root/stubs/ptyshim.so" MONO_IOMAP=all mono "$root/PS200ConfigManager/bin/Debug/PS200ConfigManager.exe"

@@ -1,5 +1,5 @@
 // Stand-in for the PS200 instrument: a device that can't be had here, so it is not rebuilt, only
-// acted. It speaks the serial protocol of 005_InstrumentCommsLib/src/Comms.cs (see
+// acted. It speaks the serial protocol of InstrumentCommsLib/src/Comms.cs (see
 // shared/instrument-protocol.md) on its standard input and output, which socat joins to a
 // pseudo-terminal that the program opens as its serial port. It holds a driver and a value for
 // each test and sensor: reads answer what it holds, writes are stored and acknowledged, and

@@ -89,18 +89,18 @@ namespace ConfigPDFLib
             else paragraph.AddFormattedText(string.Format("MARINE 4 Configuration Report for configuration {0}", info.NAME_STRING), TextFormat.Bold);
 
             // Create Table for ALARM Output
-            Table ALarmtable = new Table();
+            Table alarmTable = new Table();
 
-            ALarmtable.AddColumn();
-            ALarmtable.AddColumn();
-            ALarmtable.AddColumn(Unit.FromCentimeter(5));
+            alarmTable.AddColumn();
+            alarmTable.AddColumn();
+            alarmTable.AddColumn(Unit.FromCentimeter(5));
 
             // Each range gets a header row followed by up to five level rows, all in one
             // three-column table. An empty list yields an empty table.
             foreach (RangeAlarms param in info.ALARMS_LIST)
             {
                 // First row- Table header info 
-                Row row = ALarmtable.AddRow();
+                Row row = alarmTable.AddRow();
                 Cell cell = row.Cells[0];
                 Paragraph p = cell.AddParagraph();
                 p.AddFormattedText(string.Format("Alarms for {0}", param.RANGE_NAME), TextFormat.Bold | TextFormat.Underline);
@@ -115,7 +115,7 @@ namespace ConfigPDFLib
                 // Info for Row One - HiHi
                 if (param.HIHI != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row.Cells[0];
                     p = cell.AddParagraph("HiHi Alarm");
 
@@ -158,7 +158,7 @@ namespace ConfigPDFLib
                 // Info for Row Two - Hi for normal, Lo for O2
                 if (param.WARNING != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row[0];
                     if (param.RANGE_NAME != "O2 ")
                         cell.AddParagraph("Hi Alarm");
@@ -198,7 +198,7 @@ namespace ConfigPDFLib
                 // Info for Row Three - LoLo
                 if (param.LOLO != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row[0];
                     cell.AddParagraph("LoLo Alarm");
 
@@ -220,7 +220,7 @@ namespace ConfigPDFLib
                 // Info for Row Four - STEL 
                 if (param.STEL != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row.Cells[0];
                     cell.AddParagraph("STEL Alarm");
 
@@ -254,7 +254,7 @@ namespace ConfigPDFLib
                 // Info for Row Five - LTEL
                 if (param.LTEL != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row.Cells[0];
                     cell.AddParagraph("LTEL Alarm");
 
@@ -285,7 +285,7 @@ namespace ConfigPDFLib
                         p.AddText("Disabled");
                 }
             }
-            section.Add(ALarmtable);
+            section.Add(alarmTable);
             paragraph = section.AddParagraph();
 
             // Bump limits
@@ -922,16 +922,16 @@ namespace ConfigPDFLib
             else paragraph.AddFormattedText(string.Format("PS200 Configuration Report for configuration {0}", info.NAME_STRING), TextFormat.Bold);
 
             // Create Table for ALARM Output
-            Table ALarmtable = new Table();
+            Table alarmTable = new Table();
 
-            ALarmtable.AddColumn();
-            ALarmtable.AddColumn();
-            ALarmtable.AddColumn(Unit.FromCentimeter(5));
+            alarmTable.AddColumn();
+            alarmTable.AddColumn();
+            alarmTable.AddColumn(Unit.FromCentimeter(5));
 
             foreach (RangeAlarms param in info.ALARMS_LIST)
             {
                 // First row- Table header info 
-                Row row = ALarmtable.AddRow();
+                Row row = alarmTable.AddRow();
                 Cell cell = row.Cells[0];
                 Paragraph p = cell.AddParagraph();
                 p.AddFormattedText(string.Format("Alarms for {0}", param.RANGE_NAME), TextFormat.Bold | TextFormat.Underline);
@@ -946,7 +946,7 @@ namespace ConfigPDFLib
                 // Info for Row One - HiHi
                 if (param.HIHI != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row.Cells[0];
                     p = cell.AddParagraph("HiHi Alarm");
 
@@ -984,7 +984,7 @@ namespace ConfigPDFLib
                 // Info for Row Two - Hi for normal, Lo for O2
                 if (param.WARNING != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row[0];
                     if (param.RANGE_NAME != "O2 ")
                         cell.AddParagraph("Hi Alarm");
@@ -1024,7 +1024,7 @@ namespace ConfigPDFLib
                 // Info for Row Three - LoLo
                 if (param.LOLO != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row[0];
                     cell.AddParagraph("LoLo Alarm");
 
@@ -1045,7 +1045,7 @@ namespace ConfigPDFLib
                 // Info for Row Four - STEL
                 if (param.STEL != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row.Cells[0];
                     cell.AddParagraph("STEL Alarm");
 
@@ -1079,7 +1079,7 @@ namespace ConfigPDFLib
                 // Info for Row Five - LTEL
                 if (param.LTEL != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row.Cells[0];
                     cell.AddParagraph("LTEL Alarm");
 
@@ -1109,7 +1109,7 @@ namespace ConfigPDFLib
                         p.AddText("Disabled");
                 }
             }
-            section.Add(ALarmtable);
+            section.Add(alarmTable);
             paragraph = section.AddParagraph();
 
             // Bump limits
@@ -1750,18 +1750,18 @@ namespace ConfigPDFLib
             paragraph.AddFormattedText(string.Format("Fiche de configuration du PS200 numéro de série {0:D6} (Copie)", info.SERIALNUM), TextFormat.Bold);
 
             // Create Table for ALARM Output
-            Table ALarmtable = new Table();
+            Table alarmTable = new Table();
 
-            ALarmtable.AddColumn();
-            ALarmtable.AddColumn();
+            alarmTable.AddColumn();
+            alarmTable.AddColumn();
             // The type column here is 6 cm, against 5 cm in English, to fit the longer French
             // wording.
-            ALarmtable.AddColumn(Unit.FromCentimeter(6));
+            alarmTable.AddColumn(Unit.FromCentimeter(6));
 
             foreach (RangeAlarms param in info.ALARMS_LIST)
             {
                 // First row- Table header info 
-                Row row = ALarmtable.AddRow();
+                Row row = alarmTable.AddRow();
                 Cell cell = row.Cells[0];
                 Paragraph p = cell.AddParagraph();
                 // The LEL range is shown under its French abbreviation. Other range names are
@@ -1781,7 +1781,7 @@ namespace ConfigPDFLib
                 // Info for Row One - HiHi
                 if (param.HIHI != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row[0];
                     if (param.RANGE_NAME != "O2 ")
                         p = cell.AddParagraph("Alarme 2");
@@ -1840,7 +1840,7 @@ namespace ConfigPDFLib
                 // Info for Row Two - Hi for normal, Lo for O2
                 if (param.WARNING != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row[0];
                     if (param.RANGE_NAME != "O2 ")
                         cell.AddParagraph("Alarme 1");
@@ -1901,7 +1901,7 @@ namespace ConfigPDFLib
                 // Info for Row Three - LoLo
                 if (param.LOLO != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row[0];
                     cell.AddParagraph("Alarm 2 basse");
 
@@ -1924,7 +1924,7 @@ namespace ConfigPDFLib
                 // Info for Row Four
                 if (param.STEL != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row.Cells[0];
                     cell.AddParagraph("Alarme VLE");
 
@@ -1977,7 +1977,7 @@ namespace ConfigPDFLib
                 // Info for Row Five
                 if (param.LTEL != -1.0)
                 {
-                    row = ALarmtable.AddRow();
+                    row = alarmTable.AddRow();
                     cell = row.Cells[0];
                     cell.AddParagraph("Alarme VME");
 
@@ -2027,7 +2027,7 @@ namespace ConfigPDFLib
                 }
             }
 
-            section.Add(ALarmtable);
+            section.Add(alarmTable);
             paragraph = section.AddParagraph();
 
             // Bump limits

@@ -2444,10 +2444,10 @@ namespace TestPS200CMLib
         private void SetBumpDueDate2()
         {
             // Only the date part of now is kept.
-            string xyz = DateTime.Now.ToShortDateString() ;                       // Get the time now
+            string today = DateTime.Now.ToShortDateString() ;                       // Get the time now
             // Round-tripping the date through a short date string drops the time of day, so the
             // due date falls at midnight.
-            DateTime nowTime = System.DateTime.Parse(xyz);                       // And copy
+            DateTime nowTime = System.DateTime.Parse(today);                       // And copy
             int bvp = (int)comms1.GetNewValue();
 
             // The period read from the instrument is added as whole days. For example 30 on the

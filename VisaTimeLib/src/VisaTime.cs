@@ -63,12 +63,12 @@ namespace VisaTimeLib
 		int lj;
 		int i;
 
-		int l_rtp;
+		int lo_block;
 		int ljTmp;
 		int secsOfDay;
 
-		int leapday;
-		int leapcheck;
+		int lo_year;
+		int lo_month;
 
 		// Day bits from 0x16D4 (5844 half days, which is 2922 days or one 8-year block) and
 		// seconds from 0xA8C0 (43200, one half day) on are out of range, so these return 1/1/2000
@@ -81,7 +81,7 @@ namespace VisaTimeLib
 		ljTmp = (int) ((visaValue & 0xffff0000) >> 16);
 		// The top 3 bits are the 8-year block number; the remaining 13 bits count half days within
 		// the block.
-		l_rtp = ljTmp >> 13;
+		lo_block = ljTmp >> 13;
 		ljTmp = ljTmp & 0x1fff;
 
 		secsOfDay = (int) (visaValue & 0x0000ffff);
@@ -109,10 +109,10 @@ namespace VisaTimeLib
 		// and then subtracts months and days off of it
 
 		lj = lj - totalDays[i - 1];
-		leapday = 2000 + (i - 1);
+		lo_year = 2000 + (i - 1);
 		// Within a block, only the years at offsets 0 and 4 are leap years, so only they use the
 		// leap column of the month table.
-		if (leapday == 2000 || leapday == 2004) 
+		if (lo_year == 2000 || lo_year == 2004) 
 		{
 			i = 1;
 			while (i < 12) 
@@ -136,10 +136,10 @@ namespace VisaTimeLib
 			}
 			lj = lj - (totalMonthDays[i - 1, 0] - 1);
 		}
-		leapcheck = i;
+		lo_month = i;
 		// Each block moves the year forward by 8. For example, block 2 with offset 3 gives 2019.
-		leapday = leapday + 8 * l_rtp;
-		return new DateTime(leapday,leapcheck,lj,lo_hour,lo_minute,lo_secs);
+		lo_year = lo_year + 8 * lo_block;
+		return new DateTime(lo_year,lo_month,lj,lo_hour,lo_minute,lo_secs);
 	}
 
 	// A value whose day bits are all set yields 1/1/2000. With DatalogFormat the
@@ -169,7 +169,7 @@ namespace VisaTimeLib
 		// until as close as possible to the current time
 		if(DatalogFormat)
 		{
-			DateTime datLocalArchiveFileStart1 = DateTime.Now;
+			DateTime timeNow = DateTime.Now;
 			TimeSpan timeSpan2922Days = new TimeSpan(2922, 0, 0, 0);
 			TimeSpan timeSpan2894Days = new TimeSpan(2894, 0, 0, 0);
 			int jCount;
@@ -177,7 +177,7 @@ namespace VisaTimeLib
 			{
 				// 2922 days is 8 years including two leap days. The loop shifts the date at most 8
 				// times, so it stops within 64 years.
-				if ((datLocalArchiveFileStart1 - stdDate) > timeSpan2894Days)
+				if ((timeNow - stdDate) > timeSpan2894Days)
 					stdDate = stdDate + timeSpan2922Days;
 			}
 		}
@@ -200,16 +200,16 @@ namespace VisaTimeLib
 		
 		// take the year within its 8-year block (the format covers
 		// 2000 to 2063 and aliases after that)
-		int llp1 = lo_year & 0x07;
+		int yearInBlock = lo_year & 0x07;
 		// This is the day offset of the year start within the block: one extra day after 2000 and
 		// two extra days after 2004. For example, offset 5 gives 5*365+2 = 1827.
-		if (llp1 == 0)
+		if (yearInBlock == 0)
 			datevalue = 0;
-		else if (llp1 <= 4)
-			datevalue = (llp1 * 365) + 1;
+		else if (yearInBlock <= 4)
+			datevalue = (yearInBlock * 365) + 1;
 		else
-			datevalue = (llp1 * 365) + 2;
-		if ((llp1 % 4) == 0)
+			datevalue = (yearInBlock * 365) + 2;
+		if ((yearInBlock % 4) == 0)
 			datevalue = datevalue + (int) totalMonthDays[lo_month - 1, 1];
 		else
 			datevalue = datevalue + (int) totalMonthDays[lo_month - 1, 0];

@@ -308,7 +308,7 @@ namespace ConfigPDFLib
 
                 cell = row.Cells[1];
                 if (param.RANGE_NAME == "H2S" && info.H2SREMAINDERS == -1 && info.H2S_DEADBAND != -1.0)
-                    cell.AddParagraph(string.Format("{0:F1}{1} to {2:F1}{1}", (float)param.PASS_LIMIT / 10, param.RANGE_UNITS, (float)param.FAIL_LIMIT / 10));
+                    cell.AddParagraph(string.Format("{0:F1}{1} to {2:F1}{1}", param.PASS_LIMIT / 10, param.RANGE_UNITS, param.FAIL_LIMIT / 10));
                 else if (param.RANGE_NAME == "H2S" && (((info.DEFAULT_ID & 192) >> 6) == 1) && info.H2S_DEADBAND != -1.0)
                     cell.AddParagraph(string.Format("{0}{1} to {2}{1}", param.PASS_LIMIT, param.RANGE_UNITS, param.FAIL_LIMIT));
                 else if (param.RANGE_NAME == "H2S" && info.H2SREMAINDERS != -1 && info.H2S_DEADBAND != -1.0)
@@ -465,8 +465,8 @@ namespace ConfigPDFLib
                 }
                 else
                 {
-                    if (!info.MGM3) cell.AddParagraph(string.Format("{0:F1}ppm", (float)info.H2S_DEADBAND / 10));
-                    else cell.AddParagraph(string.Format("{0:F1}MGM3", (float)info.H2S_DEADBAND / 10));
+                    if (!info.MGM3) cell.AddParagraph(string.Format("{0:F1}ppm", info.H2S_DEADBAND / 10));
+                    else cell.AddParagraph(string.Format("{0:F1}MGM3", info.H2S_DEADBAND / 10));
                 }
             }
 
@@ -1132,7 +1132,7 @@ namespace ConfigPDFLib
 
                 cell = row.Cells[1];
                 if (param.RANGE_NAME == "H2S" && info.H2SREMAINDERS == -1 && info.H2S_DEADBAND != -1.0)
-                    cell.AddParagraph(string.Format("{0:F1}{1} to {2:F1}{1}", (float)param.PASS_LIMIT / 10, param.RANGE_UNITS, (float)param.FAIL_LIMIT / 10));
+                    cell.AddParagraph(string.Format("{0:F1}{1} to {2:F1}{1}", param.PASS_LIMIT / 10, param.RANGE_UNITS, param.FAIL_LIMIT / 10));
                 else if (param.RANGE_NAME == "H2S" && (((info.DEFAULT_ID & 192) >> 6) == 1) && info.H2S_DEADBAND != -1.0)
                     cell.AddParagraph(string.Format("{0}{1} to {2}{1}", param.PASS_LIMIT, param.RANGE_UNITS, param.FAIL_LIMIT));
                 else if (param.RANGE_NAME == "H2S" && info.H2SREMAINDERS != -1 && info.H2S_DEADBAND != -1.0)
@@ -1284,8 +1284,8 @@ namespace ConfigPDFLib
                 }
                 else
                 {
-                    if (!info.MGM3) cell.AddParagraph(string.Format("{0:F1}ppm", (float)info.H2S_DEADBAND / 10));
-                    else cell.AddParagraph(string.Format("{0:F1}MGM3", (float)info.H2S_DEADBAND / 10));
+                    if (!info.MGM3) cell.AddParagraph(string.Format("{0:F1}ppm", info.H2S_DEADBAND / 10));
+                    else cell.AddParagraph(string.Format("{0:F1}MGM3", info.H2S_DEADBAND / 10));
                 }
             }
 
@@ -2060,7 +2060,7 @@ namespace ConfigPDFLib
                 if (param.RANGE_NAME == "H2S" && info.H2SREMAINDERS == -1 && info.H2S_DEADBAND != -1.0)
                 {
                     System.Threading.Thread.CurrentThread.CurrentCulture = frenchCulture;
-                    cell.AddParagraph(string.Format("{0:F1}{1} to {2:F1}{1}", (float)param.PASS_LIMIT / 10, param.RANGE_UNITS, (float)param.FAIL_LIMIT / 10));
+                    cell.AddParagraph(string.Format("{0:F1}{1} to {2:F1}{1}", param.PASS_LIMIT / 10, param.RANGE_UNITS, param.FAIL_LIMIT / 10));
                     System.Threading.Thread.CurrentThread.CurrentCulture = originalCulture;
                 }
                 else if (param.RANGE_NAME == "H2S" && (((info.DEFAULT_ID & 192) >> 6) == 1) && info.H2S_DEADBAND != -1.0)
@@ -2231,8 +2231,8 @@ namespace ConfigPDFLib
                 }
                 else
                 {
-                    if (!info.MGM3) cell.AddParagraph(string.Format("{0:F1}ppm", (float)info.H2S_DEADBAND / 10));
-                    else cell.AddParagraph(string.Format("{0:F1}MGM3", (float)info.H2S_DEADBAND / 10));
+                    if (!info.MGM3) cell.AddParagraph(string.Format("{0:F1}ppm", info.H2S_DEADBAND / 10));
+                    else cell.AddParagraph(string.Format("{0:F1}MGM3", info.H2S_DEADBAND / 10));
                 }
             }
 

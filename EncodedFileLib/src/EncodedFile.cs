@@ -40,21 +40,18 @@ namespace EncodedFileLib
             try
             {
                 writer = new StreamWriter(filename);
-                string wstr;
                 // Any code other than "Sula" falls back to plain "Igitur" mode, and the header
                 // written here is what Open reads back to choose decoding.
                 if(code == "Sula"){
                     encoding = "Sula";
 		writer.WriteLine("Sula"); 
-                    wstr = WriteString(text);
-                    writer.Write(wstr);
+                    writer.Write(WriteString(text));
                 writer.Close();
                 return true;}
                 else {
                 encoding ="Igitur";
 		writer.WriteLine("Igitur"); 
-                wstr = WriteString(text);
-                writer.Write(wstr);
+                writer.Write(WriteString(text));
                 writer.Close();
                 return true;
                 }
@@ -138,8 +135,7 @@ namespace EncodedFileLib
 
                 }
 
-                string str = new string(arr);
-                return str;
+                return new string(arr);
             }
             else
                 return lpsz;

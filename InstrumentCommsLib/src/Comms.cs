@@ -292,8 +292,7 @@ namespace InstrumentCommsLib
 							int value = int.Parse(myData.reply.Substring(0, 2).Trim(), System.Globalization.NumberStyles.AllowHexSpecifier);
 							int lowByte = int.Parse(myData.reply.Substring(3, 2).Trim(), System.Globalization.NumberStyles.AllowHexSpecifier);
 							value = value + lowByte*256;
-							short val = (short)value;
-							myData.newValue = val;
+							myData.newValue = (short)value;
 							// The short cast already sign-extends, so this OR only repeats that
 							// for the int case.
 							if((value & int.Parse("8000", System.Globalization.NumberStyles.AllowHexSpecifier)) == int.Parse("8000", System.Globalization.NumberStyles.AllowHexSpecifier)) {

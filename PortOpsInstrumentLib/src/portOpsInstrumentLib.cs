@@ -64,8 +64,7 @@ namespace PortOpsInstrumentLib
 
             int count = 0;
 
-             bool bOpen = comPort.IsOpen;
-             if (bOpen == false)
+             if (comPort.IsOpen == false)
              {
                  // Unlike SendText, a failure to open here throws to the caller.
                  comPort.Open();
@@ -78,8 +77,7 @@ namespace PortOpsInstrumentLib
 
             for (count = 0; count < bytes_to_read; count++)
             {
-                int x = comPort.ReadByte();
-                buff[count] = (byte)x;
+                buff[count] = (byte)comPort.ReadByte();
             }
            
                 
@@ -97,8 +95,7 @@ namespace PortOpsInstrumentLib
         {
             try
             {
-                bool bOpen = comPort.IsOpen;
-                if (bOpen == false)
+                if (comPort.IsOpen == false)
                 {
                     comPort.Open();
                 }

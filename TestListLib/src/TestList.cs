@@ -103,23 +103,23 @@ namespace TestListLib {
 						// The low five bits select the data type and size: types 2 and 7 use 2
 						// bytes; types 3, 5 and 6 use 4 bytes. Anything else is reported as type 1
 						// with 1 byte. For example, 129 (0x81) is alterable, type 1, 1 byte.
-						if ((myData.TestTypes[index] & Convert.ToByte(0x1F)) ==0x02) {
+						if ((myData.TestTypes[index] & 0x1F) ==0x02) {
 							myData.TestType=0x02;
 							myData.NoBytes=2;
 						}
-						else if ((myData.TestTypes[index] & Convert.ToByte(0x1F)) ==0x07) {
+						else if ((myData.TestTypes[index] & 0x1F) ==0x07) {
 							myData.TestType=0x07;
 							myData.NoBytes=2;
 						}
-						else if ((myData.TestTypes[index] & Convert.ToByte(0x1F)) == 0x06) {
+						else if ((myData.TestTypes[index] & 0x1F) == 0x06) {
 							myData.TestType = 0x06;
 							myData.NoBytes = 4;
 						}
-						else if ((myData.TestTypes[index] & Convert.ToByte(0x1F)) == 0x05) {
+						else if ((myData.TestTypes[index] & 0x1F) == 0x05) {
 							myData.TestType = 0x05;
 							myData.NoBytes = 4;
 						}
-						else if ((myData.TestTypes[index] & Convert.ToByte(0x1F)) == 0x03) {
+						else if ((myData.TestTypes[index] & 0x1F) == 0x03) {
 							myData.TestType = 0x03;
 							myData.NoBytes = 4;
 						}

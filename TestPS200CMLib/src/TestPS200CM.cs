@@ -456,7 +456,7 @@ namespace TestPS200CMLib
                     // The raw count is divided by the sensor type's scale, and the scale chooses
                     // how many decimals are shown. For example 209 with a scale of 10 gives 20.9
                     // and "20.9".
-                    gasReading = (float)comms1.GetNewValue() / (float)PS200RangeInfo.scales[sensorType[workingRange]];                
+                    gasReading = (float)comms1.GetNewValue() / PS200RangeInfo.scales[sensorType[workingRange]];                
                     if (PS200RangeInfo.scales[sensorType[workingRange]] == 1)
                         gasReadingStr = string.Format("{0:F0}", gasReading);
                     else if (PS200RangeInfo.scales[sensorType[workingRange]] == 10)
@@ -473,7 +473,7 @@ namespace TestPS200CMLib
 
                 case AskFors.LEL100PC:                       // LEL Conversion LPG Gas reading
                     // The reply is in tenths. For example 500 gives 50.0.
-                    lel100Pc = (float)(comms1.GetNewValue() / 10f);    
+                    lel100Pc = comms1.GetNewValue() / 10f;    
                     this.FireTestOpComplete();
                     break;
 
@@ -1197,7 +1197,7 @@ namespace TestPS200CMLib
             // After the range number is written, OnDataSent sends the start-zero command and then
             // polls ZEROWAIT.
             action = Actions.SETZERORANGE;                          // Will want to set the range next
-            for (uint i = 0; i != (uint)(NUMSENSORS); i++)          // As instructor has a single zero routine for each sensor
+            for (uint i = 0; i != NUMSENSORS; i++)          // As instructor has a single zero routine for each sensor
             {
                 if (rangeName == rangeNames[i])                     // On its current set
                 {
@@ -1782,9 +1782,7 @@ namespace TestPS200CMLib
         //<purpose> N/A</purpose></purpose>
         public System.DateTime GetInstrumentTime()
         {
-            System.DateTime result;
-            result = System.DateTime.Now;
-            return result;                                              // This routine is not used anyway
+            return System.DateTime.Now;                                 // This routine is not used anyway
         }
 
         //v1.0 add SetInstrumentTime
@@ -2165,11 +2163,9 @@ namespace TestPS200CMLib
         //<purpose>returns the calibration due date recieved from the instrument to the back end(AS-100) to format as appropriate to pass onward to the pna via the harness</purpose></purpose>
         public DateTime GetCalDueDate()
         {
-            DateTime result = new DateTime();
             // Reverses the >> 16 used when the date was set. calDueDate holds the value read back
             // from the instrument.
-            result = vTime.CovertFromVisaTime((uint)this.calDueDate << 16);
-            return result;
+            return vTime.CovertFromVisaTime((uint)this.calDueDate << 16);
         }
         
         //v1.0 add GetFamilyName
@@ -2481,7 +2477,7 @@ namespace TestPS200CMLib
                 sendTime = vTime.ConvertToVisaTime(System.DateTime.Now);
             }
             else
-                sendTime = (uint)0;
+                sendTime = 0;
             if (testListPS200.FindTest("Bump Fail Time") != '0')
             {
                 comms1.Set(sendTime);                                   // No seconds required

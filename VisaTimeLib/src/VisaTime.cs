@@ -89,8 +89,7 @@ namespace VisaTimeLib
 		lo_minute = secsOfDay / 60 % 60;
 		lo_hour = secsOfDay / 3600;
 		// The lowest bit of the half-day count marks the afternoon half, so 12 hours are added.
-		int tmp = ljTmp & 0x01;
-		if (tmp == 1)
+		if ((ljTmp & 0x01) == 1)
 			lo_hour = lo_hour + 12;
 		lj = ljTmp >> 1;
 
@@ -210,15 +209,14 @@ namespace VisaTimeLib
 		else
 			datevalue = (yearInBlock * 365) + 2;
 		if ((yearInBlock % 4) == 0)
-			datevalue = datevalue + (int) totalMonthDays[lo_month - 1, 1];
+			datevalue = datevalue + totalMonthDays[lo_month - 1, 1];
 		else
-			datevalue = datevalue + (int) totalMonthDays[lo_month - 1, 0];
+			datevalue = datevalue + totalMonthDays[lo_month - 1, 0];
 		
 		// Bits 3 to 5 of the year offset give the block number. Years after 2063 alias back into
 		// range.
 		lo_year = (lo_year & 0x0038) >> 3; // get the 8-year block number
-		int li = 0;
-		li = lo_year;
+		int li = lo_year;
 		while (li > 0) 
 		{
 			// each 8-year block adds 4096 to the day value.

@@ -172,7 +172,7 @@ namespace TestListLib {
 
 				// An empty field ends the list. A string ending mid-record throws IndexOutOfRange,
 				// and that raises DriverUploadFail. Tests parsed before the error stay counted.
-				while (posIndex!=200 && splitData[pos]!="") {
+				while (posIndex!=MyDataClass.MAXTESTS && splitData[pos]!="") {
 					myData.TestVersion[posIndex]=char.Parse(splitData[pos].Substring(0,1));
 					myData.TestNames[posIndex]=splitData[pos].Substring(1);
 					pos++;

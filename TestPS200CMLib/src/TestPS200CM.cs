@@ -94,7 +94,7 @@ namespace TestPS200CMLib
         public void SetPortOps(ref IPortOperations PO1) { PortOps1 = PO1; }
        
         // Device info variables
-        private string[] rangeNames = new string[5];                       // Stores the complete name including sensor type
+        private string[] rangeNames = new string[NUMSENSORS];                     // Stores the complete name including sensor type
         private int[] sensorType = new int[32];                              // Stores the sensor type for each sensor
         private char[] sensorPresent = new char[NUMSENSORS];                // Stores whether each sensor is present or not
         private int serialNumber = 1;                                        // Stores the serial number of the device
@@ -421,7 +421,7 @@ namespace TestPS200CMLib
 				            }
                             // A fifth sensor is read only when the instrument reported five
                             // maximum sensors.
-                            if (maxSensors == 5)
+                            if (maxSensors == NUMSENSORS)
                             {
                                 testListPS200.SetSensorNumber(5);
                                 comms1.Ask(true, 0);        // Ask sensor 5
@@ -1880,11 +1880,11 @@ namespace TestPS200CMLib
             uploaded = "Sensor Types : " + sensorType[0].ToString() + " " + sensorType[1].ToString() + " " +
                         sensorType[2].ToString() + " " + sensorType[3].ToString() + " " + sensorType[4].ToString() + "\r\n";
 
-            // The driver decides the order of the upload walk, starting from the test that
-            // FindFirst returns for 192.
-            testName = testListPS200.FindFirst(192);    // This is the one that tells the device downloaded to the instrument
-                                                        // a5  is live only, c0 is default
-                                                        // The LiveEnable test has more information contained within it.
+            // The driver decides the order of the upload walk, starting from the first test that
+            // FindFirst finds with both the non-volatile and the alterable flag.
+            testName = testListPS200.FindFirst(Definitions.NONVOLATILE | Definitions.ALTER);    // This is the one that tells the device downloaded to the instrument
+                                                                                                // a5  is live only, c0 is default
+                                                                                                // The LiveEnable test has more information contained within it.
 
             testListPS200.FindTest(testName);
             // Per-sensor tests are read once for each fitted sensor for which CheckValid allows
@@ -1892,7 +1892,7 @@ namespace TestPS200CMLib
             if (testListPS200.GetTestSensor() == true)       // Some tests are separated by sensor type
             {
                 thisSensor = 0;                         // Start at zero
-                while (thisSensor < 5)
+                while (thisSensor < NUMSENSORS)
                 {
                     if ((sensorPresent[thisSensor] == '1') && (CheckValid(testName, sensorType[thisSensor])))   // Skip if no sensor
                     {
@@ -1970,7 +1970,7 @@ namespace TestPS200CMLib
 
             // Type bits 1 and 4 both set mark a text value. Every other test is written as a
             // number after " $".
-            if ((testListPS200.GetTestType() & 5) == 5)      // String test
+            if ((testListPS200.GetTestType() & Definitions.STRING) == Definitions.STRING)      // String test
             {
                 extra = (string.Format(" ${0}\r\n", comms1.GetNewString()));
             }
@@ -2001,7 +2001,7 @@ namespace TestPS200CMLib
                 // Moves to the next fitted sensor that is valid for this test before going on to
                 // the next test.
                 thisSensor++;
-                while (thisSensor < 5)
+                while (thisSensor < NUMSENSORS)
                 {
                     if ((sensorPresent[thisSensor] == '1') && (CheckValid(testName, sensorType[thisSensor])))   // Skip if no sensor
                     {
@@ -2051,7 +2051,7 @@ namespace TestPS200CMLib
                 if (testListPS200.GetTestSensor() == true)       // Where the test list is by sensor type
                 {
                     thisSensor = 0;
-                    while (thisSensor < 5)
+                    while (thisSensor < NUMSENSORS)
                     {
                         if ((sensorPresent[thisSensor] == '1') && (CheckValid(testName, sensorType[thisSensor])))   // Skip if no sensor
                         {

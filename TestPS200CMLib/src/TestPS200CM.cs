@@ -683,7 +683,7 @@ namespace TestPS200CMLib
         {
             askedFor = AskFors.INSTNAME;                                 // So knows what is to be stored when comms finished
             testListPS200.FindTest("Instrument Name");                      // So tells driver what table and data to be read from
-            // Twelve characters are read for the name. The software version at 674 reads eight.
+            // Twelve characters are read for the name. AskSoftwareVersion reads eight.
             comms1.SetStringLength(12);                                 // Device name size
             comms1.Ask(true, 0);                                        // So gets the info from analyzer
             action = Actions.INST_NAME;                                 // Sets up state - represents is status in state machine                                               
@@ -1408,7 +1408,7 @@ namespace TestPS200CMLib
                     deadbands = false;
                     remainders = false;
                     // This first pass only sets the deadbands and remainders flags and captures
-                    // the Remainders value. The file is then reopened at 1346 so that Config
+                    // the Remainders value. The file is then reopened below so that Config
                     // starts from the first line again.
                     while (initFile.ReadLine(ref line) != "")       // As long as not end of file
                     {

@@ -1197,7 +1197,7 @@ namespace TestPS200CMLib
             // After the range number is written, OnDataSent sends the start-zero command and then
             // polls ZEROWAIT.
             action = Actions.SETZERORANGE;                          // Will want to set the range next
-            for (uint i = 0; i != NUMSENSORS; i++)          // As instructor has a single zero routine for each sensor
+            for (uint i = 0; i != NUMSENSORS; i++)                  // As instructor has a single zero routine for each sensor
             {
                 if (rangeName == rangeNames[i])                     // On its current set
                 {
@@ -2440,10 +2440,10 @@ namespace TestPS200CMLib
         private void SetBumpDueDate2()
         {
             // Only the date part of now is kept.
-            string today = DateTime.Now.ToShortDateString() ;                       // Get the time now
+            string today = DateTime.Now.ToShortDateString() ;                     // Get the time now
             // Round-tripping the date through a short date string drops the time of day, so the
             // due date falls at midnight.
-            DateTime nowTime = System.DateTime.Parse(today);                       // And copy
+            DateTime nowTime = System.DateTime.Parse(today);                     // And copy
             int bvp = (int)comms1.GetNewValue();
 
             // The period read from the instrument is added as whole days. For example 30 on the
